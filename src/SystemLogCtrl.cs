@@ -39,7 +39,7 @@ namespace FrameworkCommon
         {
             // A message is written only when the configured level is at or below its own level, so
             // LogLevel.All lets everything through.
-            if ((int)ConstValue.LogLevel <= (int)LogLevel.Error)
+            if (ConstValue.LogLevel <= LogLevel.Error)
                 WriteLog(LogLevel.Error, message);
         }
 
@@ -49,7 +49,7 @@ namespace FrameworkCommon
         /// <param name="message">Message list.</param>
         public static void Warn(params string[] message)
         {
-            if ((int)ConstValue.LogLevel <= (int)LogLevel.Warn)
+            if (ConstValue.LogLevel <= LogLevel.Warn)
                 WriteLog(LogLevel.Warn, message);
         }
 
@@ -59,7 +59,7 @@ namespace FrameworkCommon
         /// <param name="message">Message list.</param>
         public static void Info(params string[] message)
         {
-            if ((int)ConstValue.LogLevel <= (int)LogLevel.Info)
+            if (ConstValue.LogLevel <= LogLevel.Info)
                 WriteLog(LogLevel.Info, message);
         }
 
@@ -69,7 +69,7 @@ namespace FrameworkCommon
         /// <param name="message">Message list.</param>
         public static void Debug(params string[] message)
         {
-            if ((int)ConstValue.LogLevel <= (int)LogLevel.Debug)
+            if (ConstValue.LogLevel <= LogLevel.Debug)
                 WriteLog(LogLevel.Debug, message);
         }
 
@@ -79,7 +79,7 @@ namespace FrameworkCommon
         /// <param name="message">Message list.</param>
         public static void Fault(params string[] message)
         {
-            if ((int)ConstValue.LogLevel <= (int)LogLevel.Fault)
+            if (ConstValue.LogLevel <= LogLevel.Fault)
                 WriteLog(LogLevel.Fault, message);
         }
         #endregion Public Methods
