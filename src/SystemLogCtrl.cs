@@ -123,9 +123,9 @@ namespace FrameworkCommon
         /// </summary>
         private static void BackupLogs()
         {
-            string dix = Path.GetDirectoryName(LogFile);
-            if (!Directory.Exists(dix))
-                Directory.CreateDirectory(dix);
+            string logDirectory = Path.GetDirectoryName(LogFile);
+            if (!Directory.Exists(logDirectory))
+                Directory.CreateDirectory(logDirectory);
 
             // The rotation counter restarts at zero when today's file is absent, which covers a
             // new day and the first call after startup.

@@ -32,10 +32,10 @@ namespace FrameworkCommon
             {
                 // Names are compared ignoring case, since Windows service names are not
                 // case-sensitive.
-                ServiceController[] service = ServiceController.GetServices();
-                foreach (ServiceController c in service)
+                ServiceController[] services = ServiceController.GetServices();
+                foreach (ServiceController service in services)
                 {
-                    if (c.ServiceName.ToLower() == ServerName.ToLower())
+                    if (service.ServiceName.ToLower() == ServerName.ToLower())
                         return true;
                 }
                 // An empty service list, or a failure while listing services, is reported as not
