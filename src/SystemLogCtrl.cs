@@ -103,8 +103,8 @@ namespace FrameworkCommon
                     foreach (string log in message)
                     {
                         // Each string in the list becomes its own line with the same level;
-                        // "{level,-5}" pads the name to five characters, so "Info" becomes "Info
-                        // ".
+                        // "{level,-5}" pads the name to five characters, so "Info" becomes
+                        // "Info ".
                         string s = $"{DateTime.Now:yyyy-MM-dd HH:mm:ss.ffff}\t[{level,-5}]\t\t{log}\r\n";
                         var buffer = Encoding.UTF8.GetBytes(s);
                         stream.Write(buffer, 0, buffer.Length);
@@ -147,12 +147,12 @@ namespace FrameworkCommon
 
         #region Private properties
         /// <summary>
-        /// Gets the log file.
+        /// Gets the log file. The date in the file name is read on every call, so writes switch to
+        /// a new file at midnight.
         /// </summary>
         private static string LogFile => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, $"Log/{DateTime.Today:yyyyMMdd}.log");
         /// <summary>
-        /// The date in the file name is read on every call, so writes switch to a new file at
-        /// midnight.
+        /// Gets or sets the number of the last file rotated today.
         /// </summary>
         private static int FileIndex { get; set; }
         #endregion Private properties
