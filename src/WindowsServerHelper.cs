@@ -98,7 +98,7 @@ namespace FrameworkCommon
                 ServiceController service = services.FirstOrDefault(r => r.ServiceName.ToLower() == ServerName.ToLower());
                 // A missing service, and any state other than Running such as StartPending, both
                 // count as not running.
-                return service != null ? (service.Status == ServiceControllerStatus.Running) : false;
+                return service != null && service.Status == ServiceControllerStatus.Running;
             }
             catch (Exception e)
             {
